@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using SdkSampleForUnity;
 using VacuumShaders.CurvedWorld;
 
 public class Bonus : MonoBehaviour
