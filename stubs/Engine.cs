@@ -26,7 +26,6 @@ namespace UnityEngine
             foreach (var c in map.Values.OfType<Component>())
                 foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                     if (f.GetValue(c) is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
-            copy.active = true;
             copy.Wake();
             return copy;
         }
@@ -288,12 +287,17 @@ namespace UnityEngine
         {
             if (go.destroyed) return;
             if (go.activeInHierarchy) go.ForTree(c => c.Sleep());
+            Forget(go);
+        }
+
+        static void Forget(GameObject go)
+        {
             foreach (var c in go.components)
             {
                 if (c.awoken) Send(c, "OnDestroy");
                 c.destroyed = true;
             }
-            foreach (var child in go.transform.children.ToArray()) Remove(child.gameObject);
+            foreach (var child in go.transform.children.ToArray()) Forget(child.gameObject);
             go.destroyed = true;
             go.transform.destroyed = true;
             go.transform.SetParent(null);
