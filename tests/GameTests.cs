@@ -109,7 +109,7 @@ public class GameTests
         game.EventBSblock = false;
 
         Globals.PlayerLives = 1;
-        var boss = Play.Clone(game.Boss1, PlayerAt(game));
+        Play.Clone(game.Boss1, PlayerAt(game));
         Play.Frame();
         Assert.Equal(0, Globals.PlayerLives);
         Assert.Equal(0, Globals.menu_open);
