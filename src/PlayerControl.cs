@@ -21,9 +21,11 @@ public class PlayerControl : MonoBehaviour {
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
-            // If the ray misses, hit keeps its default point, and the piece moves to x = 0, z = 0.
-            Physics.Raycast(ray, out hit, 100.0f, layer_exclude);
-            transform.position = new Vector3(hit.point.x, Globals.MidHeight, hit.point.z);
+            // If the ray misses, the piece stays where it is.
+            if (Physics.Raycast(ray, out hit, 100.0f, layer_exclude))
+            {
+                transform.position = new Vector3(hit.point.x, Globals.MidHeight, hit.point.z);
+            }
         }
     }
 }

@@ -140,6 +140,12 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 	/// </summary>
 	private int m_nTotalGamesPlayed;
 
+	/// <summary>
+	/// This session's kills already written into "NumMobs". Static like Globals.MobsDestroyed, so a
+	/// load after a re-enable or a scene load can take them out of the total again.
+	/// </summary>
+	private static int m_nSessionMobsInStat;
+
 	protected Callback<UserStatsReceived_t> m_UserStatsReceived;
 
 	protected Callback<UserStatsStored_t> m_UserStatsStored;
@@ -496,6 +502,7 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 		{
 
 			SteamUserStats.SetStat("NumMobs", m_nTotalGamesPlayed + Globals.MobsDestroyed);
+			m_nSessionMobsInStat = Globals.MobsDestroyed;
 			Globals.MobsDestroyedBool = false;
 			bool flag2 = SteamUserStats.StoreStats();
 			// A failed StoreStats keeps the flag set, so the store is retried on the next frame.
@@ -548,8 +555,15 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 						item2.m_strDescription = SteamUserStats.GetAchievementDisplayAttribute(item2.m_eAchievementID.ToString(), "desc");
 					}
 				}
-				// Stored kill total. The kill tiers and SetStat add the session count to it.
+				// Stored kill total, less the session kills already in it. The kill tiers and SetStat
+				// add the session count to it.
 				SteamUserStats.GetStat("NumMobs", out m_nTotalGamesPlayed);
+				m_nTotalGamesPlayed -= m_nSessionMobsInStat;
+			}
+			else
+			{
+				// A failed request is asked again on the next frame.
+				this.m_bRequestedStats = false;
 			}
 		}
 	}

@@ -76,12 +76,12 @@ public class GameTests
 
         Input.mousePosition = new Vector3(100000, 100000, 0);
         Play.Frame();
-        Assert.Equal(new Vector3(0, 1, 0), PlayerAt(game));
+        Play.Near(new Vector3(35, 1, 5), PlayerAt(game));
 
         Globals.menu_open = 0;
-        Input.mousePosition = new Vector3(556, 216, 0);
+        Input.mousePosition = new Vector3(400, 300, 0);
         Play.Frame();
-        Assert.Equal(new Vector3(0, 1, 0), PlayerAt(game));
+        Play.Near(new Vector3(35, 1, 5), PlayerAt(game));
     }
 
     [Fact]

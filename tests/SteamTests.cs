@@ -28,8 +28,21 @@ public class SteamTests
         foreach (var tier in new[] { 10, 20, 30, 40, 50, 100 })
             Assert.Equal(1, Play.Count(printed, "Steam: achievement DESTR_MOB_" + tier));
         Assert.DoesNotContain("DESTR_MOB_200", printed);
-        Assert.Equal("Steam: stat NumMobs = 100", printed.Trim().Split('\n').Last(l => l.Contains("NumMobs")).Trim());
+        Assert.Equal("Steam: stat NumMobs = 100", LastNumMobs(printed));
+
+        // The next game of the session loads the stat that already holds these kills.
+        printed = Play.Printed(() =>
+        {
+            Play.Load("game");
+            Play.Wait(0.1f);
+            Globals.firstBoss = true;
+            Play.Wait(0.1f);
+        });
+        Assert.Equal(1, Play.Count(printed, "Steam: achievement DESTR_BOSS1"));
+        Assert.Equal("Steam: stat NumMobs = 100", LastNumMobs(printed));
     }
+
+    static string LastNumMobs(string printed) { return printed.Trim().Split('\n').Last(l => l.Contains("NumMobs")).Trim(); }
 
     [Fact]
     public void NothingIsUnlockedBeforeStatsArriveOrWhilePlayStopped()
