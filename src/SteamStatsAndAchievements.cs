@@ -138,7 +138,7 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 	/// <summary>
 	/// Holds the "NumMobs" stat read from Steam, which is the kill total before this session.
 	/// </summary>
-	private int m_nTotalGamesPlayed;
+	private int m_nStoredMobsDestroyed;
 
 	/// <summary>
 	/// This session's kills already written into "NumMobs". Static like Globals.MobsDestroyed, so a
@@ -248,84 +248,84 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 						// 7 now gives 102, which unlocks the 100 tier and any lower tier not yet
 						// held in the same pass.
 						case Achievement.DESTR_MOB_10:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 10 && !this.mobs10)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 10 && !this.mobs10)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs10 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_20:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 20 && !this.mobs20)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 20 && !this.mobs20)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs20 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_30:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 30 && !this.mobs30)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 30 && !this.mobs30)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs30 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_40:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 40 && !this.mobs40)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 40 && !this.mobs40)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs40 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_50:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 50 && !this.mobs50)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 50 && !this.mobs50)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs50 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_100:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 100 && !this.mobs100)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 100 && !this.mobs100)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs100 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_200:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 200 && !this.mobs200)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 200 && !this.mobs200)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs200 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_500:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 500 && !this.mobs500)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 500 && !this.mobs500)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs500 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_1000:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 1000 && !this.mobs1000)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 1000 && !this.mobs1000)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs1000 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_2000:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 2000 && !this.mobs2000)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 2000 && !this.mobs2000)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs2000 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_5000:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 5000 && !this.mobs5000)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 5000 && !this.mobs5000)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs5000 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_10K:
-							if (m_nTotalGamesPlayed + Globals.MobsDestroyed >= 10000 && !this.mobs10K)
+							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 10000 && !this.mobs10K)
 							{
 								this.UnlockAchievement(item2);
 								this.mobs10K = true;
@@ -501,7 +501,7 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 		if (this.m_bStoreStats | Globals.MobsDestroyedBool)
 		{
 
-			SteamUserStats.SetStat("NumMobs", m_nTotalGamesPlayed + Globals.MobsDestroyed);
+			SteamUserStats.SetStat("NumMobs", m_nStoredMobsDestroyed + Globals.MobsDestroyed);
 			m_nSessionMobsInStat = Globals.MobsDestroyed;
 			Globals.MobsDestroyedBool = false;
 			bool flag2 = SteamUserStats.StoreStats();
@@ -557,8 +557,8 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 				}
 				// Stored kill total, less the session kills already in it. The kill tiers and SetStat
 				// add the session count to it.
-				SteamUserStats.GetStat("NumMobs", out m_nTotalGamesPlayed);
-				m_nTotalGamesPlayed -= m_nSessionMobsInStat;
+				SteamUserStats.GetStat("NumMobs", out m_nStoredMobsDestroyed);
+				m_nStoredMobsDestroyed -= m_nSessionMobsInStat;
 			}
 			else
 			{
