@@ -85,11 +85,11 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 	/// never unlocked. "achiv" and the empty description stay until Steam returns the display
 	/// attributes.
 	/// </summary>
-	private SteamStatsAndAchievements.Achievement_t[] m_Achievements = new SteamStatsAndAchievements.Achievement_t[]
+	private Achievement_t[] m_Achievements = new Achievement_t[]
 	{
-		new SteamStatsAndAchievements.Achievement_t(SteamStatsAndAchievements.Achievement.DESTR_TV_1, "achiv", string.Empty), 
-		new SteamStatsAndAchievements.Achievement_t(SteamStatsAndAchievements.Achievement.DESTR_BOAR_1, "achiv", string.Empty), 
-		new SteamStatsAndAchievements.Achievement_t(SteamStatsAndAchievements.Achievement.DESTR_BOXER_1, "achiv", string.Empty), 
+		new Achievement_t(Achievement.DESTR_TV_1, "achiv", string.Empty), 
+		new Achievement_t(Achievement.DESTR_BOAR_1, "achiv", string.Empty), 
+		new Achievement_t(Achievement.DESTR_BOXER_1, "achiv", string.Empty), 
 		new Achievement_t(Achievement.DESTR_BOXER4_1, "achiv", string.Empty), 
 		new Achievement_t(Achievement.DESTR_MAN_1, "achiv", string.Empty), 
 		new Achievement_t(Achievement.DESTR_MAN2_1, "achiv", string.Empty),
@@ -189,9 +189,8 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 				return;
 			}
 			// Request user stats.
-			bool flag = SteamUserStats.RequestCurrentStats();
 			// A false return leaves the flag unset, so the request is retried on the next frame.
-			this.m_bRequestedStats = flag;
+			this.m_bRequestedStats = SteamUserStats.RequestCurrentStats();
 		}
 		// Until OnUserStatsReceived reports success, neither achievements nor the stat are
 		// touched. This means the stored kill total is never overwritten with only this session's
@@ -202,14 +201,13 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 		}
 		foreach (var item in this.m_Achievements)
 		{
-			var item2 = item;
-			if (!item2.m_bAchieved)
+			if (!item.m_bAchieved)
 			{
 				// Unlocks happen only while the menu is open, so flags raised during play wait
 				// until then.
 				if (Globals.menu_open == 1)
 				{
-					switch (item2.m_eAchievementID)
+					switch (item.m_eAchievementID)
 					{
                         #region 1st SPECIAL BLOCK
                         // Each game flag is cleared after unlocking, so one event is reported
@@ -217,28 +215,28 @@ internal class SteamStatsAndAchievements : MonoBehaviour
                         case Achievement.WIN_LEV1:
 							if (Globals.winlev1)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.winlev1 = false;
 							}
 							break;
 						case Achievement.WIN_LEV2:
 							if (Globals.winlev2)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.winlev2 = false;
 							}
 							break;
 						case Achievement.WIN_LEV3:
 							if (Globals.winlev3)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.winlev3 = false;
 							}
 							break;
 						case Achievement.WIN_LEVABS:
 							if (Globals.winlevabs)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.winlevabs = false;
 							}
 							break;
@@ -250,84 +248,84 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 						case Achievement.DESTR_MOB_10:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 10 && !this.mobs10)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs10 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_20:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 20 && !this.mobs20)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs20 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_30:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 30 && !this.mobs30)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs30 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_40:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 40 && !this.mobs40)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs40 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_50:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 50 && !this.mobs50)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs50 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_100:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 100 && !this.mobs100)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs100 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_200:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 200 && !this.mobs200)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs200 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_500:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 500 && !this.mobs500)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs500 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_1000:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 1000 && !this.mobs1000)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs1000 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_2000:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 2000 && !this.mobs2000)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs2000 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_5000:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 5000 && !this.mobs5000)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs5000 = true;
 							}
 							break;
 						case Achievement.DESTR_MOB_10K:
 							if (m_nStoredMobsDestroyed + Globals.MobsDestroyed >= 10000 && !this.mobs10K)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								this.mobs10K = true;
 							}
 							break;
@@ -336,28 +334,28 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 						case Achievement.DESTR_BNS_BKG:
 							if (Globals.bnsbkg)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.bnsbkg = false;
 							}
 							break;
 						case Achievement.DESTR_BNS_BULAV:
 							if (Globals.bnsbulav)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.bnsbulav = false;
 							}
 							break;
 						case Achievement.DESTR_BNS_SHLD:
 							if (Globals.bnsshield)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.bnsshield = false;
 							}
 							break;
 						case Achievement.DESTR_BNS_WEAP:
 							if (Globals.bnsweap)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.bnsweap = false;
 							}
 							break;
@@ -366,21 +364,21 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 						case Achievement.DESTR_BOSSM:
 							if (Globals.MainBoss)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.MainBoss = false;
 							}
 							break;
 						case Achievement.DESTR_BOSS2:
 							if (Globals.secBoss)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.secBoss = false;
 							}
 							break;
 						case Achievement.DESTR_BOSS1:
 							if (Globals.firstBoss)
 							{
-								this.UnlockAchievement(item2);
+								this.UnlockAchievement(item);
 								Globals.firstBoss = false;
 							}
 							break;
@@ -389,105 +387,105 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 						case Achievement.DESTR_TV_1:
                             if (Globals.tvmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.tvmob = false;
                             }
                             break;
 						case Achievement.DESTR_BOAR_1:
                             if (Globals.boarmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.boarmob = false;
                             }
                             break;
 						case Achievement.DESTR_BOXER_1:
                             if (Globals.boxermob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.boxermob = false;
                             }
                             break;
 						case Achievement.DESTR_BOXER4_1:
                             if (Globals.boxermob4)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.boxermob4 = false;
                             }
                             break;
 						case Achievement.DESTR_MAN_1:
                             if (Globals.manmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.manmob = false;
                             }
                             break;
 						case Achievement.DESTR_MAN2_1:
                             if (Globals.manmob2)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.manmob2 = false;
                             }
                             break;
 						case Achievement.DESTR_SKELET_1:
                             if (Globals.skeletmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.skeletmob = false;
                             }
                             break;
 						case Achievement.DESTR_SKELETUP_1:
                             if (Globals.skeletUPmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.skeletUPmob = false;
                             }
                             break;
 						case Achievement.DESTR_COMP_1:
                             if (Globals.computermob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.computermob = false;
                             }
                             break;				
 						case Achievement.DESTR_COMPGRE_1:
                             if (Globals.computerGREmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.computerGREmob = false;
                             }
                             break;
 						case Achievement.DESTR_TVRE_1:
                             if (Globals.tvREDmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.tvREDmob = false;
                             }
                             break;
 						case Achievement.DESTR_ZIP_1:
                             if (Globals.zipmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.zipmob = false;
                             }
                             break;
 						case Achievement.DESTR_ZIPGOLO_1:
                             if (Globals.zipgolovmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.zipgolovmob = false;
                             }
                             break;
 						case Achievement.DESTR_ZIPGOLOUP_1:
                             if (Globals.zipgolovUPmob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.zipgolovUPmob = false;
                             }
                             break;
 						case Achievement.DESTR_ZIPSAMOV_1:
                             if (Globals.zipsamomob)
                             {
-                                this.UnlockAchievement(item2);
+                                this.UnlockAchievement(item);
                                 Globals.zipsamomob = false;
                             }
                             break;
@@ -504,9 +502,8 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 			SteamUserStats.SetStat("NumMobs", m_nStoredMobsDestroyed + Globals.MobsDestroyed);
 			m_nSessionMobsInStat = Globals.MobsDestroyed;
 			Globals.MobsDestroyedBool = false;
-			bool flag2 = SteamUserStats.StoreStats();
 			// A failed StoreStats keeps the flag set, so the store is retried on the next frame.
-			this.m_bStoreStats = !flag2;
+			this.m_bStoreStats = !SteamUserStats.StoreStats();
 		}
 	}
 	/// <summary>
@@ -545,14 +542,12 @@ internal class SteamStatsAndAchievements : MonoBehaviour
 				// load achievements
 				foreach (var item in this.m_Achievements)
 				{
-					var item2 = item;
-					// item2 refers to the same object as the array element, so the out argument
-					// writes straight into the stored flag.
-					bool flag = SteamUserStats.GetAchievement(item2.m_eAchievementID.ToString(), out item2.m_bAchieved);
-					if (flag)
+					// item is the array element itself, so the out argument writes straight into the
+					// stored flag.
+					if (SteamUserStats.GetAchievement(item.m_eAchievementID.ToString(), out item.m_bAchieved))
 					{
-						item2.m_strName = SteamUserStats.GetAchievementDisplayAttribute(item2.m_eAchievementID.ToString(), "name");
-						item2.m_strDescription = SteamUserStats.GetAchievementDisplayAttribute(item2.m_eAchievementID.ToString(), "desc");
+						item.m_strName = SteamUserStats.GetAchievementDisplayAttribute(item.m_eAchievementID.ToString(), "name");
+						item.m_strDescription = SteamUserStats.GetAchievementDisplayAttribute(item.m_eAchievementID.ToString(), "desc");
 					}
 				}
 				// Stored kill total, less the session kills already in it. The kill tiers and SetStat
