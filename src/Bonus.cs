@@ -23,7 +23,7 @@ public class Bonus : MonoBehaviour
     {
         // Requires a scene object named "gameexecuter" with a GameExecuter component; Update and
         // the timer both use it.
-        GmExec = GameObject.Find("gameexecuter").GetComponent<GameExecuter>(); ;
+        GmExec = GameObject.Find("gameexecuter").GetComponent<GameExecuter>();
         // Erase bonuses time out and are destroyed. Hide bonuses start hidden and are reused by
         // re-enabling them.
         if (bonus_afterlifes == bonus_afterlife.erase)

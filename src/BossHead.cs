@@ -29,7 +29,7 @@ public class BossHead : MonoBehaviour {
 			StartCoroutine(StopFly());
 
 		}
-		GmExec = GameObject.Find("gameexecuter").GetComponent<GameExecuter>(); ;
+		GmExec = GameObject.Find("gameexecuter").GetComponent<GameExecuter>();
 	}
 	
 	// Update is called once per frame

@@ -463,7 +463,7 @@ public class MobExecuter : MonoBehaviour {
     {
         yield return new WaitForSeconds(1.5f);
 
-        GameObject ForaBKG = Instantiate(GmExec.BonusBKfire);
+        Instantiate(GmExec.BonusBKfire);
     }
 
     private IEnumerator FakeWinExit()

@@ -66,12 +66,12 @@ public class PlayerCollid : MonoBehaviour {
             {
                 case BonusHolder.bonus_mode.shield:
                     GmExec.CurPlayer.transform.GetChild(0).gameObject.SetActive(true); //shield object active
-                    CurBonus = (GameObject)Instantiate(GmExec.BonusShield);
+                    CurBonus = Instantiate(GmExec.BonusShield);
                     Globals.bnsshield = true;
                     break;
                 case BonusHolder.bonus_mode.vilka_weapon:
                     GmExec.CurPlayer.transform.GetChild(0).gameObject.SetActive(false);  //shield object non active
-                    CurBonus = (GameObject)Instantiate(GmExec.BonusVilka);
+                    CurBonus = Instantiate(GmExec.BonusVilka);
                     Globals.bnsweap = true;
                     break;
                 case BonusHolder.bonus_mode.bulava:
@@ -83,7 +83,7 @@ public class PlayerCollid : MonoBehaviour {
                     Globals.bnsbulav = true;
                     return;
                 case BonusHolder.bonus_mode.bkfire:
-                    CurBonus = (GameObject)Instantiate(GmExec.BonusBKfire);
+                    CurBonus = Instantiate(GmExec.BonusBKfire);
                     Globals.bnsbkg = true;
                     // Returns before the parenting below, so the fire bonus stays where it was
                     // created and does not follow the player.
